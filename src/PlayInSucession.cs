@@ -26,7 +26,7 @@ public class PlayInSucession : MonoBehaviour {
         for (var i = 0; i < soundsWithDelays.Length; i++) {
             yield return new WaitForSeconds(soundsWithDelays[i].Delay);
             // The gamepad clip is used for every controller type except mouse and keyboard.
-            AudioClip sound = controllerIdentifier.ControllerType == ControllerType.MouseKeyboard ? soundsWithDelays[i].Sound : soundsWithDelays[i].SoundForGamepad;
+            AudioClip sound = controllerIdentifier.ControllerType == ControllerType.KeyboardMouse ? soundsWithDelays[i].Sound : soundsWithDelays[i].SoundForGamepad;
             var played = voicelineHandler.PriorityTrySay(sound);
             if (played) {
                 onNthSoundStarted?.Invoke(i);

@@ -12,7 +12,7 @@ public class ProgressSaver {
     public static void LevelAttempted(int levelNumber) {
         var progress = GetLevelProgress(levelNumber);
         // Only an unseen level is moved to Attempted, so a completed level is never downgraded.
-        if (progress.LevelStatus == LevelStatus.Unseen) {
+        if (progress.LevelStatus == LevelStatus.NotAttempted) {
             PlayerPrefs.SetInt($"{Status}{levelNumber}", (int)LevelStatus.Attempted);
             PlayerPrefs.Save();
         }
@@ -21,7 +21,7 @@ public class ProgressSaver {
     public static void LevelSeen(int levelNumber) {
         var progress = GetLevelProgress(levelNumber);
         if (progress.LevelStatus == LevelStatus.Completed) {
-            PlayerPrefs.SetInt($"{Status}{levelNumber}", (int)LevelStatus.CompletedAndSeen);
+            PlayerPrefs.SetInt($"{Status}{levelNumber}", (int)LevelStatus.CompleteAndSeen);
         }
         if (progress.LevelStatus == LevelStatus.Attempted) {
             PlayerPrefs.SetInt($"{Status}{levelNumber}", (int)LevelStatus.AttemptedAndSeen);

@@ -215,11 +215,13 @@ public class Host
         for (int i = 0; i < count && !Closed; i++) Engine.Frame(FrameTime);
     }
 
-    /// <summary>Runs frames until nothing is turning or moving, while time runs, for at most a minute.</summary>
+    /// <summary>Runs frames until nothing is turning or moving, while time runs, for at most a minute, and one frame more.</summary>
     private void Settle()
     {
         Frames(1);
         for (int i = 0; i < 3600 && DOTween.TotalPlayingTweens() > 0 && Time.timeScale > 0 && !Closed; i++) Engine.Frame(FrameTime);
+        // One more frame, so that the scripts see what the last tween left.
+        Frames(1);
     }
 
     private void Close()

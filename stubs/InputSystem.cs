@@ -11,8 +11,6 @@ namespace UnityEngine.InputSystem
 
     public class Gamepad : InputDevice { }
 
-    public class Mouse : InputDevice { }
-
     public class Keyboard : InputDevice
     {
         /// <summary>The keyboard the host types on.</summary>

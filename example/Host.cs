@@ -97,9 +97,10 @@ public class Host
             case "pause":
             case "interact":
                 var input = UnityEngine.Object.FindObjectOfType<PlayerInput>();
-                input.Send(char.ToUpperInvariant(words[0][0]) + words[0].Substring(1), true);
+                var action = char.ToUpperInvariant(words[0][0]) + words[0].Substring(1);
+                input.Send(action, true);
                 Frames(1);
-                input.Send(char.ToUpperInvariant(words[0][0]) + words[0].Substring(1), false);
+                input.Send(action, false);
                 Frames(1);
                 break;
             case "drag":

@@ -117,7 +117,7 @@ namespace UnityEngine
 
         /// <summary>The first active object with this name.</summary>
         public static GameObject Find(string name) =>
-            Engine.objects.FirstOrDefault(go => go && !go.asset && go.name == name && go.activeInHierarchy);
+            Engine.objects.FirstOrDefault(go => !go.asset && go.name == name && go.activeInHierarchy);
     }
 
     public class Component : Object

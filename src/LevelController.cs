@@ -30,6 +30,7 @@ public class LevelController : MonoBehaviour
     [SerializeField]
     private FirstPersonController firstPersonController;
     private float startingTime;
+    private bool levelCompleted;
     /// <summary>
     /// Set by the level-select screen before this scene loads, then read once in Start.
     /// </summary>
@@ -46,6 +47,7 @@ public class LevelController : MonoBehaviour
         if (levelIndex >= levels.Length)
             return;
         CurrentLevel = levelIndex;
+        levelCompleted = false;
         // Cancels any pending NextLevel or ResetLevel so it cannot fire against the newly loaded
         // level.
         CancelInvoke();
@@ -71,8 +73,10 @@ public class LevelController : MonoBehaviour
             timeBeforeStartingFirstLevel = 0;
             startingTime = Time.time;
         }
-        else if (cube.GetCubeState().EqualsCubeState(levels[CurrentLevel].SolvedState) && !IsInvoking(nameof(NextLevel)))
+        // A level's completion is recorded once, so a last level that stays solved is not recorded again.
+        else if (cube.GetCubeState().EqualsCubeState(levels[CurrentLevel].SolvedState) && !IsInvoking(nameof(NextLevel)) && !levelCompleted)
         {
+            levelCompleted = true;
             Invoke(nameof(NextLevel), timeUntilNextLevel);
             ProgressSaver.LevelCompleted(CurrentLevel, cube.Moves, GetTime());
             onLevelComplete?.Invoke(CurrentLevel);

@@ -49,7 +49,7 @@ public class MouseControl : MonoBehaviour {
                 // Parent of sticker is the face
                 targetedFace = sticker.transform.parent.GetComponent<Face>();
                 // The cube is looked up from the face's parent only when none was assigned.
-                if (cube is null) {
+                if (cube == null) {
                     cube = targetedFace.transform.parent.GetComponent<Cube>();
                 }
 

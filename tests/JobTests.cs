@@ -94,6 +94,12 @@ public class JobTests
         p.Do("drag back centre up");
         Assert.Equal(2, C.Moves);
         Near(V(0, 1.5f, 0), centre.transform.position); // the middle slice turned it up
+        // A missing cube reference (equal to null, as the editor's unassigned one) is looked up from the face.
+        var missing = UnityEngine.Engine.Prefab("Missing").AddComponent<Cube>();
+        UnityEngine.Object.Destroy(missing);
+        UnityEngine.Object.FindObjectOfType<MouseControl>().Set("cube", missing);
+        p.Do("drag back centre up");
+        Assert.Equal(3, C.Moves);
         Laid();
         Assert.Empty(p.H.Errors);
     }

@@ -73,8 +73,9 @@ public class LevelController : MonoBehaviour
             timeBeforeStartingFirstLevel = 0;
             startingTime = Time.time;
         }
-        // A level's completion is recorded once, so a last level that stays solved is not recorded again.
-        else if (cube.GetCubeState().EqualsCubeState(levels[CurrentLevel].SolvedState) && !IsInvoking(nameof(NextLevel)) && !levelCompleted)
+        // A level's completion is recorded once a load, so a last level that stays solved is not
+        // recorded again.
+        else if (cube.GetCubeState().EqualsCubeState(levels[CurrentLevel].SolvedState) && !levelCompleted)
         {
             levelCompleted = true;
             Invoke(nameof(NextLevel), timeUntilNextLevel);

@@ -270,7 +270,7 @@ public class Host
             : ""));
     }
 
-    public void MainMenuBuilt(Transform canvas)
+    public void MainMenuBuilt()
     {
         SharedViews();
         views.Insert(0, ("scene", () => "main menu"));
@@ -295,7 +295,7 @@ public class Host
         return text + ", not played";
     }
 
-    public void GameBuilt(Cube cube, LevelController levels, LevelDisplay levelDisplay, PauseMenu pauseMenu, CinemachineVirtualCamera virtualCamera, PostProcessingQuality quality, Transform hud)
+    public void GameBuilt(Cube cube, CinemachineVirtualCamera virtualCamera)
     {
         SharedViews();
         views.Insert(0, ("scene", () => "game"));

@@ -249,9 +249,7 @@ namespace UnityEngine
         {
             var worldPosition = position;
             var worldRotation = rotation;
-            parentTransform?.children.Remove(this);
-            parentTransform = newParent;
-            newParent?.children.Add(this);
+            Attach(newParent);
             position = worldPosition;
             rotation = worldRotation;
         }

@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -44,6 +43,6 @@ public class InterruptedVoiceline : MonoBehaviour
         voicelineHandler.PriorityVoicelinesOnly = false;
 
         // Forgets every clip, so the sequence can play again next time.
-        VoicelinesSaid.Forget(sounds.Select(soundsWithDelays => soundsWithDelays).ToArray());
+        VoicelinesSaid.Forget(sounds);
     }
 }

@@ -52,7 +52,7 @@ public class PlayInSucession : MonoBehaviour {
     public void InterruptSequence() {
         StopAllCoroutines();
         
-        VoicelinesSaid.Forget(soundsWithDelays.Select(soundsWithDelays => soundsWithDelays.Sound).ToArray());
-        VoicelinesSaid.Forget(soundsWithDelays.Select(soundsWithDelays => soundsWithDelays.SoundForGamepad).ToArray());
+        VoicelinesSaid.Forget(soundsWithDelays.Select(soundWithDelay => soundWithDelay.Sound).ToArray());
+        VoicelinesSaid.Forget(soundsWithDelays.Select(soundWithDelay => soundWithDelay.SoundForGamepad).ToArray());
     }
 }

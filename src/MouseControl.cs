@@ -115,7 +115,6 @@ public class MouseControl : MonoBehaviour {
             Debug.LogWarning("Caught");
             return;
         }
-        var directionPlane = direction.NormalPlane();
         // Turn direction is the XOR of the face's own parity, whether its rotated plane is the
         // drag's normal plane, and whether the drag points negatively.
         var parity = targetedFace.Properties.ParityAsBool ^ (targetedFace.Properties.Plane.Rotated() == direction.NormalPlane()) ^ (direction.GetParity() == -1);

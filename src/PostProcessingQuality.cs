@@ -6,11 +6,12 @@ public class PostProcessingQuality : MonoBehaviour {
     [SerializeField] private Volume low;
 
     /// <summary>
-    /// 2 shows high, 1 shows low, and any other value turns both volumes off.
+    /// The dropdown index of a PostProcessingLevel: High or Low shows its volume, and any other
+    /// value turns both volumes off.
     /// </summary>
     public void SetQuality(int quality) {
-        high.gameObject.SetActive(quality == 2);
-        low.gameObject.SetActive(quality == 1);
+        high.gameObject.SetActive(quality == (int)PostProcessingLevel.High);
+        low.gameObject.SetActive(quality == (int)PostProcessingLevel.Low);
     }
 
     public void SetQuality(PostProcessingLevel quality) {

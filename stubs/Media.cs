@@ -112,12 +112,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Values[key] = value.ToString(CultureInfo.InvariantCulture);
         public static void SetFloat(string key, float value) => Values[key] = value.ToString("R", CultureInfo.InvariantCulture);
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         public static void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(FilePath)));

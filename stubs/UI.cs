@@ -107,8 +107,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(value);
             }
         }
-
-        public void SetIsOnWithoutNotify(bool value) => on = value;
     }
 }
 
